@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+using System.Diagnostics.Contracts;
+
+namespace FenvaLor
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            // Visual styles must be enabled before any window is created.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new FenvaLor());
+        }
+    }
+}
