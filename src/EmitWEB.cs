@@ -10,9 +10,9 @@ namespace FenvaLor
     {
         public static StringBuilder hent_fra_web(string my_url)
         {
-            // Uses the default server base; the path is appended directly, so my_url must not
-            // start with a slash.
-            return hent_fra_web("http://203.0.113.10:1379/", my_url);
+            // Uses the server base from the setting FENVALOR_LOGSERVER, else the default; the path
+            // is appended directly, so my_url must not start with a slash.
+            return hent_fra_web(Environment.GetEnvironmentVariable("FENVALOR_LOGSERVER") ?? "http://203.0.113.10:1379/", my_url);
         }
 
         /// <summary>
