@@ -107,7 +107,7 @@ namespace FenvaLor
                         dataGridView4.Columns[i].HeaderText = klasse1.Tables["pass"].Columns[i].Caption;
                     }
                 }
-                foreach (TabPage tp in tabControlET6.TabPages)
+                foreach (TabPage tp in tabControlET6.TabPages.Cast<TabPage>().ToArray())
                 {
                     // Tabs are matched by their visible text.
                     if (tp.Text=="Places" || tp.Text=="Splits" || tp.Text=="Names" || tp.Text=="Tags")
@@ -1428,7 +1428,6 @@ namespace FenvaLor
         private void FenvaLor_FormClosing(object sender, FormClosingEventArgs e)
         {
             closeSerial();
-            Application.Exit();
         }
     }
 }
