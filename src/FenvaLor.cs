@@ -68,6 +68,9 @@ namespace FenvaLor
                 klasse1.ReadXmlSchema(Application.StartupPath + "/race.xsd");
                 if (klasse1.Tables["athlete"] != null)
                 {
+                    // Mono binds a grid again when its handle is made, dropping the captions set
+                    // below, so the hidden Startlist grid gets its handle first.
+                    IntPtr gridHandle = dataGridView1.Handle;
                     dataGridView1.DataSource = klasse1;
                     dataGridView1.DataMember = "athlete";
                     dataGridView1.Columns["starttime"].DefaultCellStyle.Format = "T";

@@ -22,8 +22,11 @@ namespace FenvaLor.Tests
                 Assert.Equal(new[] { "First start number", "Last start number", "First start time", "Start interval", "Parallel starts", "Check type", "Red group" },
                     classes.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
                 Assert.Equal("T", athletes.Columns["starttime"].DefaultCellStyle.Format);
-                Assert.Equal(new[] { "Classes", "Startlist", "Log" },
-                    form.Field<TabControl>("tabControlET6").TabPages.Cast<TabPage>().Select(t => t.Text));
+                var tabs = form.Field<TabControl>("tabControlET6");
+                Assert.Equal(new[] { "Classes", "Startlist", "Log" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                tabs.SelectedIndex = 1;
+                Application.DoEvents();
+                Assert.Equal("Start time", athletes.Columns["starttime"].HeaderText);
             }
         }
     }
