@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,6 +27,34 @@ namespace FenvaLor.Tests
             return form;
         }
 
+        // Runs action; each modal window it opens (a dialog or a message box) is handed to answer,
+        // which must close it.
+        public static void Answering(Action action, Action<Form> answer)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        answer(modal);
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        // The texts of the message boxes that action shows, each dismissed.
+        public static List<string> MessagesDuring(Action action)
+        {
+            var texts = new List<string>();
+            Answering(action, box =>
+            {
+                texts.Add(box.Field<string>("msgbox_text"));
+                box.Close();
+            });
+            return texts;
+        }
+
         public static T Field<T>(this object owner, string name)
         {
             return (T)owner.GetType().GetField(name, Members).GetValue(owner);
@@ -37,7 +68,8 @@ namespace FenvaLor.Tests
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
         }
     }

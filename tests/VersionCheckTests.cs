@@ -9,10 +9,16 @@ using Xunit;
 
 namespace FenvaLor.Tests
 {
-    public class VersionCheckTests
+    public class VersionCheckTests : IDisposable
     {
+        readonly HttpListener listener = new HttpListener();
         string requested;
         string dialogLink;
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
 
         static int FreePort()
         {
@@ -27,7 +33,6 @@ namespace FenvaLor.Tests
         void ServeOnce(string body)
         {
             string server = "http://127.0.0.1:" + FreePort() + "/";
-            var listener = new HttpListener();
             listener.Prefixes.Add(server);
             listener.Start();
             listener.BeginGetContext(ar =>
@@ -37,7 +42,6 @@ namespace FenvaLor.Tests
                 byte[] data = Encoding.ASCII.GetBytes(body);
                 context.Response.OutputStream.Write(data, 0, data.Length);
                 context.Response.Close();
-                listener.Close();
             }, null);
             Environment.SetEnvironmentVariable("FENVALOR_LOGSERVER", server);
         }
@@ -46,19 +50,13 @@ namespace FenvaLor.Tests
         // its own Close button.
         bool CheckVersion()
         {
-            using (var closer = new System.Windows.Forms.Timer { Interval = 200 })
+            bool newer = false;
+            FormDriver.Answering(() => newer = NewVersion.checkversion(), dialog =>
             {
-                closer.Tick += delegate
-                {
-                    var dialog = Application.OpenForms.OfType<NewVersion>().FirstOrDefault();
-                    if (dialog == null)
-                        return;
-                    dialogLink = dialog.Field<LinkLabel>("lnklblCodingHelp").Text;
-                    dialog.Field<Button>("btnClose").PerformClick();
-                };
-                closer.Start();
-                return NewVersion.checkversion();
-            }
+                dialogLink = dialog.Field<LinkLabel>("lnklblCodingHelp").Text;
+                dialog.Field<Button>("btnClose").PerformClick();
+            });
+            return newer;
         }
 
         [Fact]
