@@ -480,6 +480,8 @@ namespace FenvaLor
                     // once per added row. They are reattached afterwards.
                     dataGridView1.RowsAdded -= this.dataGridView1_RowsAdded;
                     dataGridView1.CellValueChanged -= this.dataGridView1_CellValueChanged;
+                    // Mono's grids lose count of bound rows added under their new row.
+                    dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = false;
                     klasse1.Clear();
                     klasse1.ReadXml(openFileDialog1.FileName);
                     dataGridView1.RowsAdded += this.dataGridView1_RowsAdded;
@@ -487,12 +489,14 @@ namespace FenvaLor
                     // The 32-class limit is only a warning. The file stays loaded.
                     if (dataGridView2.Rows.Count > 32)
                         MessageBox.Show("MAX 32 classes!!!!!");
+                    refill_tags();
                 }
                 catch (Exception error)
                 {
                     MessageBox.Show("openfile - "+error.Message);
                    
                 }
+                dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = true;
             }
         }
 
@@ -1189,6 +1193,8 @@ namespace FenvaLor
             {
                 dataGridView1.RowsAdded -= this.dataGridView1_RowsAdded;
                 dataGridView1.CellValueChanged -= this.dataGridView1_CellValueChanged;
+                // Mono's grids lose count of bound rows added under their new row.
+                dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = false;
                 klasse1.Tables["athlete"].Clear();
                 klasse1.Tables["class"].Clear();
                 dataGridView1.Refresh();
@@ -1267,10 +1273,12 @@ namespace FenvaLor
                     dr["check_type"] = 1;
                     klasse1.Tables["class"].Rows.Add(dr);
                 }
+                dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = true;
                 dataGridView1.CellValueChanged += this.dataGridView1_CellValueChanged;
                 dataGridView1.RowsAdded += this.dataGridView1_RowsAdded;
                 Thread.Sleep(500);
                 toolStripProgressBar1.Visible = false;
+                refill_tags();
             }
         }
 
