@@ -607,10 +607,10 @@ namespace FenvaLor
                 for (int i = 0; i < 8; ++i)
                 {
                     // The bit is taken before the shift. The polynomial is XORed in whenever that
-                    // bit was 0.
+                    // bit was 1 (CRC-16/KERMIT).
                     i1 = (UInt16)(crc & 1);
                     crc = (UInt16)(crc >> 1);
-                    if (i1 == 0)
+                    if (i1 == 1)
                         crc ^= 0x8408;
                 }
             }
@@ -1097,7 +1097,7 @@ namespace FenvaLor
         private void syncDateToolStripMenuItem_Click(object sender, EventArgs e)
         {
             SendCommand("EON");
-            Debug_WriteLine("/SD" + DateTime.Now.ToString("dd.MM.yy"));
+            SendCommand("/SD" + DateTime.Now.ToString("dd.MM.yy") + "\r\n");
             SendCommand("EOFF");
         }
 
