@@ -48,6 +48,15 @@ namespace FenvaLor.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowClosesThePort()
+        {
+            var port = form.Field<SerialPort>("serialPortUSB");
+            form.Close();
+            Assert.True(form.IsDisposed);
+            Assert.False(port.IsOpen);
+        }
+
+        [Fact]
         public void SyncClockSendsTheTimeOneSecondAheadThenStart()
         {
             Click("buttonSync_Click");
