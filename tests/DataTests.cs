@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
@@ -51,7 +52,7 @@ namespace FenvaLor.Tests
         }
 
         // Opens a file as File > Open XML... does, and gives the messages it showed.
-        System.Collections.Generic.List<string> OpenXml(string file)
+        List<string> OpenXml(string file)
         {
             form.Field<OpenFileDialog>("openFileDialog1").FileName = file;
             return FormDriver.MessagesDuring(() => form.Call("openFileDialog1_FileOk", null, new CancelEventArgs()));
