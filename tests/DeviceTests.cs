@@ -3,6 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO.Ports;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -30,6 +31,16 @@ namespace FenvaLor.Tests
         DataTable Table(string name)
         {
             return form.Field<DataSet>("klasse1").Tables[name];
+        }
+
+        // The device acknowledges each packet; the program answers with the next one, then EOT.
+        void AckEach(params string[] packets)
+        {
+            foreach (string next in packets.Concat(new[] { EOT.ToString() }))
+            {
+                line.Reply(ACK.ToString());
+                Assert.Equal(next, line.Read());
+            }
         }
 
         void Click(string handler)
@@ -118,10 +129,7 @@ namespace FenvaLor.Tests
             Table("class").Rows.Add((short)100, (short)300, DateTime.Today.AddHours(11), "2:15", (short)1, null, (short)1);
             Click("transferClassesToolStripMenuItem_Click");
             Assert.Equal("/CA/ET6PROT" + Packet('C', 1, 0, 30, 0, 10, 0, 0, 1, 30, 2, 1), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('r', 100, 0, 44, 1, 2, 15, 1), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(EOT.ToString(), line.Read());
+            AckEach(Packet('r', 100, 0, 44, 1, 2, 15, 1));
         }
 
         [Fact]
@@ -132,10 +140,7 @@ namespace FenvaLor.Tests
             Table("athlete").Rows.Add((short)2, "Li", null, null, null, null, null);
             Click("transferStartlistToolStripMenuItem_Click");
             Assert.Equal("/ET6PROT" + Packet('R', 1, 0, 'G', 2, 'J', 0x42, 0x90, 0, 0, 'N', 'K', '.', 'N', 'o', 'r', 'd', 'm', 'a'), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('R', 2, 0, 'N', 'L', 'i', ' ', ' ', ' ', ' ', ' ', ' '), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(EOT.ToString(), line.Read());
+            AckEach(Packet('R', 2, 0, 'N', 'L', 'i', ' ', ' ', ' ', ' ', ' ', ' '));
         }
 
         [Fact]
@@ -146,12 +151,7 @@ namespace FenvaLor.Tests
             form.Call("refill_tags");
             Click("tagsToolStripMenuItem_Click");
             Assert.Equal("/ET6PROT" + Packet('R', 6, 0, 'T', 100, 0, 0, 0), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('R', 6, 0, 'T', 200, 0, 0, 0), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('R', 5, 0, 'T', 44, 1, 0, 0), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(EOT.ToString(), line.Read());
+            AckEach(Packet('R', 6, 0, 'T', 200, 0, 0, 0), Packet('R', 5, 0, 'T', 44, 1, 0, 0));
         }
 
         [Fact]
@@ -162,12 +162,7 @@ namespace FenvaLor.Tests
             form.Call("refill_tags");
             Click("allToolStripMenuItem_Click");
             Assert.Equal("/ET6PROT" + Packet('Z') + "/CA" + Packet('C', 1, 0, 9, 0, 10, 0, 0, 1, 0, 0, 0), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('R', 1, 0, 'N', 'N', 'o', 'r', 'd', 'm', 'a', 'n', 'n'), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(Packet('R', 1, 0, 'T', 44, 1, 0, 0), line.Read());
-            line.Reply(ACK.ToString());
-            Assert.Equal(EOT.ToString(), line.Read());
+            AckEach(Packet('R', 1, 0, 'N', 'N', 'o', 'r', 'd', 'm', 'a', 'n', 'n'), Packet('R', 1, 0, 'T', 44, 1, 0, 0));
         }
 
         [Fact]
