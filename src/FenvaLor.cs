@@ -228,6 +228,9 @@ namespace FenvaLor
                 }
                 serialPortUSB.PortName = strPort;
                 serialPortUSB.Open();
+                // closeSerial removed the DataReceived handler; the reopened port gets it back once.
+                serialPortUSB.DataReceived -= new SerialDataReceivedEventHandler(serialPortUSB_DataReceived);
+                serialPortUSB.DataReceived += new SerialDataReceivedEventHandler(serialPortUSB_DataReceived);
                 Debug_WriteLine("Koblet til port: "+strPort+"\n");
 
                 // Sett klokke
@@ -319,9 +322,10 @@ namespace FenvaLor
                                     Debug_WriteLine("OK");
                                     // For a plain acknowledged transfer (sendcmd 0) the active
                                     // counter moves to the next row before send_to_et6 builds the
-                                    // next packet.
+                                    // next packet. The ACK of a command packet (the erase) only
+                                    // clears sendcmd, so the first queued row goes next.
                                     if (sendcmd > 0)
-                                        sendcmd = 6;
+                                        sendcmd = 0;
                                     else
                                         inc_sendcounters();
                                     send_to_et6(); 
@@ -639,25 +643,26 @@ namespace FenvaLor
             // byte. For len=11 the bytes sit at 14 and 15, making the packet 16 bytes long.
             pakke[len + 4] = (byte)(crc >> 8);
             pakke[len + 3] = (byte)(crc);
+            // This is set before the packet is written, so an ACK that follows its last byte at once
+            // is not missed. The DataReceived handler only acts on ACK/NAK while this flag is true,
+            // and a plain data byte arriving while it is true triggers a resend.
+            wait_for_ack = true;
             if (serialPortUSB!=null && serialPortUSB.IsOpen)
                 for (int i = 0; i < 5 + len; i++)
                 {
                     Thread.Sleep(5);
                     serialPortUSB.Write(pakke, i, 1);
                 }
-            // This is set after the whole packet is written. The DataReceived handler only acts on
-            // ACK/NAK while this flag is true, and a plain data byte arriving while it is true
-            // triggers a resend.
-            wait_for_ack = true;
         }
         /// <summary>
-        /// Sends an empty 'Z' packet. This leaves wait_for_ack set, so the next ACK goes through
-        /// the normal counter logic.
+        /// Sends an empty 'Z' packet. This leaves wait_for_ack set and marks it as a command packet
+        /// (sendcmd), so its ACK advances no counter and sends the first queued row.
         /// </summary>
         void erase_et6()
         {
             byte []pakke={};
             start_binary();
+            sendcmd = 1;
             send_pakke('Z',pakke,0);
             start_binary();                
         }
@@ -862,7 +867,7 @@ namespace FenvaLor
         }
         /// <summary>
         /// Sends one class row per call. The first call also sends the "/CA" text command before
-        /// switching to binary.
+        /// switching to binary, unless binary mode is already on.
         /// </summary>
         private void send_classes()
         {
@@ -874,7 +879,8 @@ namespace FenvaLor
             {
                 if (sendclass == 1)
                 {
-                    SendCommand("/CA");
+                    if (!binary)
+                        SendCommand("/CA");
                     start_binary();
                  }
                 ind = sendclass - 1;
@@ -1083,7 +1089,7 @@ namespace FenvaLor
             }
             Debug_WriteLine("\nsendclass = " + sendclass.ToString());
             Debug_WriteLine("sendstartlist = " + sendstartlist.ToString());
-            sendclass = sendwindow = sendsplits = sendstartlist = sendtags = 0;
+            sendclass = sendwindow = sendsplits = sendstartlist = sendtags = sendcmd = 0;
             wait_for_ack = false;
             binary = false;
         }
@@ -1096,9 +1102,9 @@ namespace FenvaLor
 
         private void syncDateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SendCommand("EON");
+            SendCommand("/EON");
             SendCommand("/SD" + DateTime.Now.ToString("dd.MM.yy") + "\r\n");
-            SendCommand("EOFF");
+            SendCommand("/EOFF");
         }
 
         private void transferWindowsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1164,16 +1170,17 @@ namespace FenvaLor
         }
 
         /// <summary>
-        /// Classes, athletes and tags are all queued at once. The precedence in send_to_et6 sends
-        /// them in that order after the erase packet.
+        /// Classes, athletes and tags are all queued at once. "/CA" goes as text before the erase
+        /// packet; the erase packet's ACK starts the rest, and the precedence in send_to_et6 sends
+        /// them in that order.
         /// </summary>
         private void allToolStripMenuItem_Click(object sender, EventArgs e)
         {
             sendclass = 1;
             sendstartlist = 1;
             sendtags = 1;
+            SendCommand("/CA");
             erase_et6();
-            send_to_et6();
         }
 
         private void eTimingXMLToolStripMenuItem_Click(object sender, EventArgs e)

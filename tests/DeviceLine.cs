@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -67,8 +68,8 @@ namespace FenvaLor.Tests
             return got.ToString();
         }
 
-        // The device answers; as .NET's SerialPort does, DataReceived is raised once the bytes
-        // are at the program's end.
+        // The device answers; as .NET's SerialPort does, the port raises DataReceived once the
+        // bytes are at the program's end.
         public void Reply(string text)
         {
             byte[] bytes = Encoding.GetEncoding(28591).GetBytes(text);
@@ -76,7 +77,8 @@ namespace FenvaLor.Tests
             var port = Form.Field<SerialPort>("serialPortUSB");
             for (int i = 0; i < 200 && port.BytesToRead < bytes.Length; i++)
                 Thread.Sleep(10);
-            Form.Call("serialPortUSB_DataReceived", null, null);
+            typeof(SerialPort).GetMethod("OnDataReceived", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(SerialDataReceivedEventArgs) }, null).Invoke(port, new object[] { null });
         }
 
         // A packet as the device expects it: STX, prefix, payload, ETX, then CRC-16/KERMIT of

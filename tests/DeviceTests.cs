@@ -68,6 +68,19 @@ namespace FenvaLor.Tests
         }
 
         [Fact]
+        public void ReconnectAfterASerialErrorStillHearsTheDevice()
+        {
+            var port = form.Field<SerialPort>("serialPortUSB");
+            port.Call("OnErrorReceived", (object)null);
+            Assert.False(port.IsOpen);
+            form.Call("timerReConnect_Tick", null, EventArgs.Empty);
+            form.Field<System.Windows.Forms.Timer>("timerSetClock").Stop();
+            Assert.Equal("/EOFF", line.Read());
+            line.Reply(STX + "Y4711" + ETX);
+            Assert.Equal("S/N: 4711", form.Field<ToolStripStatusLabel>("toolStripStatusLabelY").Text);
+        }
+
+        [Fact]
         public void SyncClockSendsTheTimeOneSecondAheadThenStart()
         {
             Click("buttonSync_Click");
@@ -85,7 +98,7 @@ namespace FenvaLor.Tests
         public void SyncDateSendsTheDateCommandBetweenEonAndEoff()
         {
             Click("syncDateToolStripMenuItem_Click");
-            Assert.Equal("EON/SD" + DateTime.Now.ToString("dd.MM.yy") + "\r\nEOFF", line.Read());
+            Assert.Equal("/EON/SD" + DateTime.Now.ToString("dd.MM.yy") + "\r\n/EOFF", line.Read());
         }
 
         [Fact]
@@ -161,8 +174,8 @@ namespace FenvaLor.Tests
             Table("athlete").Rows.Add((short)1, "Nordmann", null, null, null, 300, null);
             form.Call("refill_tags");
             Click("allToolStripMenuItem_Click");
-            Assert.Equal("/ET6PROT" + Packet('Z') + "/CA" + Packet('C', 1, 0, 9, 0, 10, 0, 0, 1, 0, 0, 0), line.Read());
-            AckEach(Packet('R', 1, 0, 'N', 'N', 'o', 'r', 'd', 'm', 'a', 'n', 'n'), Packet('R', 1, 0, 'T', 44, 1, 0, 0));
+            Assert.Equal("/CA/ET6PROT" + Packet('Z'), line.Read());
+            AckEach(Packet('C', 1, 0, 9, 0, 10, 0, 0, 1, 0, 0, 0), Packet('R', 1, 0, 'N', 'N', 'o', 'r', 'd', 'm', 'a', 'n', 'n'), Packet('R', 1, 0, 'T', 44, 1, 0, 0));
         }
 
         [Fact]
@@ -175,7 +188,7 @@ namespace FenvaLor.Tests
             for (int i = 0; i < 10; i++)
             {
                 line.Reply(NAK.ToString());
-                Assert.Equal("/CA" + packet, line.Read());
+                Assert.Equal(packet, line.Read());
             }
             line.Reply(NAK.ToString());
             Assert.Equal(EOT.ToString(), line.Read());
