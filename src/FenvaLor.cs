@@ -1217,7 +1217,7 @@ namespace FenvaLor
                 XmlDocument doc = new XmlDocument();
                 doc.Load(openeTimingFile.FileName);
                 XmlNodeList personer = doc.GetElementsByTagName("start");
-                string lastStartTime="";
+                Dictionary<string, string> lastStartTime = new Dictionary<string, string>();
              
                 for (int i = 0; i < personer.Count; i++)
                 {
@@ -1227,10 +1227,10 @@ namespace FenvaLor
                     dr["startnumber"] = personer[i].Attributes["startno"].Value;
                     dr["lastname"] = personer[i].Attributes["etternavn"].Value;
                     dr["starttime"] = personer[i].Attributes["starttid"].Value;
-                    // Prefixing "0" makes an empty attribute parse as 0, which refill_tags treats
-                    // as no tag. "123" becomes "0123", which is 123.
-                    dr["tagnumber"] = Convert.ToInt32("0"+personer[i].Attributes["ecard"].Value);
-                    dr["tagnumber2"] = Convert.ToInt32("0" + personer[i].Attributes["ecard2"].Value);
+                    // Prefixing "0" makes an empty or missing attribute parse as 0, which
+                    // refill_tags treats as no tag. "123" becomes "0123", which is 123.
+                    dr["tagnumber"] = Convert.ToInt32("0"+personer[i].Attributes["ecard"]?.Value);
+                    dr["tagnumber2"] = Convert.ToInt32("0" + personer[i].Attributes["ecard2"]?.Value);
                     klasse1.Tables["athlete"].Rows.Add(dr);
                     bool added = false;
                     foreach (DataRow row in classesTable.Rows)
@@ -1245,14 +1245,14 @@ namespace FenvaLor
                             if (Convert.ToDateTime(row["first_starttime"]) > Convert.ToDateTime(dr["starttime"]))
                                 row["first_starttime"] = dr["starttime"];
 
-                            // lastStartTime holds the previous imported athlete's start time,
-                            // whatever its class. The interval is this athlete's start minus that
-                            // one, e.g. 10:00:30 - 10:00:00 gives 30 seconds.
-                            TimeSpan ts = Convert.ToDateTime(dr["starttime"]) - Convert.ToDateTime(lastStartTime);
+                            // lastStartTime holds the start time of the class's previous imported
+                            // athlete. The interval is this athlete's start minus that one, e.g.
+                            // 10:00:30 - 10:00:00 gives 30 seconds.
+                            TimeSpan ts = Convert.ToDateTime(dr["starttime"]) - Convert.ToDateTime(lastStartTime[row["Klassenavn"].ToString()]);
                             row["start_interval"] = (int)ts.TotalSeconds;
                             row["check_type"] = 1;
                             row["parallel_starts"] = 1;
-                            lastStartTime = dr["starttime"].ToString();
+                            lastStartTime[row["Klassenavn"].ToString()] = dr["starttime"].ToString();
                             break;
                         }
                     }
@@ -1264,7 +1264,7 @@ namespace FenvaLor
                         row["last_startnumber"] = dr["startnumber"];
                         row["first_starttime"] = dr["starttime"];
                         row["check_type"] = 1;
-                        lastStartTime = dr["starttime"].ToString();
+                        lastStartTime[row["Klassenavn"].ToString()] = dr["starttime"].ToString();
                         classesTable.Rows.Add(row);
                     }
                     Application.DoEvents();
@@ -1277,6 +1277,7 @@ namespace FenvaLor
                     dr["last_startnumber"] = row["last_startnumber"];
                     dr["first_starttime"] = row["first_starttime"];
                     dr["start_interval"] = row["start_interval"];
+                    dr["parallel_starts"] = row["parallel_starts"];
                     dr["check_type"] = 1;
                     klasse1.Tables["class"].Rows.Add(dr);
                 }

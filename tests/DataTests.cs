@@ -14,10 +14,10 @@ namespace FenvaLor.Tests
         const string ETiming = @"<?xml version=""1.0""?>
 <startlist>
   <start startno=""3"" fornavn=""Kari"" etternavn=""Nordmann"" starttid=""10:00:00"" ecard=""503"" ecard2="""" klasse=""H21"" />
+  <start startno=""10"" fornavn=""Anne"" etternavn=""Lie"" starttid=""10:00:10"" ecard=""510"" ecard2="""" klasse=""D21"" />
   <start startno=""1"" fornavn=""Ola"" etternavn=""Hansen"" starttid=""10:00:30"" ecard="""" ecard2="""" klasse=""H21"" />
   <start startno=""2"" fornavn=""Per"" etternavn=""Berg"" starttid=""10:01:00"" ecard=""502"" ecard2=""602"" klasse=""H21"" />
-  <start startno=""10"" fornavn=""Anne"" etternavn=""Lie"" starttid=""11:00:00"" ecard=""510"" ecard2="""" klasse=""D21"" />
-  <start startno=""11"" fornavn=""Siri"" etternavn=""Dahl"" starttid=""11:02:00"" ecard=""511"" ecard2="""" klasse=""D21"" />
+  <start startno=""11"" fornavn=""Siri"" etternavn=""Dahl"" starttid=""10:02:10"" ecard=""511"" ecard2="""" klasse=""D21"" />
 </startlist>";
 
         readonly global::FenvaLor.FenvaLor form = FormDriver.Open();
@@ -62,10 +62,10 @@ namespace FenvaLor.Tests
         public void ImportETimingGivesAthletesClassesAndTags()
         {
             Import();
-            Assert.Equal("3,Nordmann,Kari,10:00:00,,503,0|1,Hansen,Ola,10:00:30,,0,0|2,Berg,Per,10:01:00,,502,602|"
-                + "10,Lie,Anne,11:00:00,,510,0|11,Dahl,Siri,11:02:00,,511,0", Rows(Athletes));
-            Assert.Equal("1,3,10:00:00,30,,1,|10,11,11:00:00,120,,1,", Rows(Classes));
-            Assert.Equal("3,503|2,502|2,602|10,510|11,511", Tags());
+            Assert.Equal("3,Nordmann,Kari,10:00:00,,503,0|10,Lie,Anne,10:00:10,,510,0|1,Hansen,Ola,10:00:30,,0,0|"
+                + "2,Berg,Per,10:01:00,,502,602|11,Dahl,Siri,10:02:10,,511,0", Rows(Athletes));
+            Assert.Equal("1,3,10:00:00,30,1,1,|10,11,10:00:10,120,1,1,", Rows(Classes));
+            Assert.Equal("3,503|10,510|2,502|2,602|11,511", Tags());
             Assert.Equal(5, form.Field<DataGridView>("dataGridView1").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             Assert.Equal(2, form.Field<DataGridView>("dataGridView2").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
         }
