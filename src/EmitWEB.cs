@@ -25,19 +25,21 @@ namespace FenvaLor
             StringBuilder url_reply = new StringBuilder();
 
             try {
-                Stream myStream = ((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Uri.EscapeUriString(logserver + my_url))).GetResponse()).GetResponseStream();
-                String stream_read = null;
-                int bytesRead = 0;
+                // Closing the response stream also releases the response and its connection.
+                using (Stream myStream = ((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Uri.EscapeUriString(logserver + my_url))).GetResponse()).GetResponseStream()) {
+                    String stream_read = null;
+                    int bytesRead = 0;
 
-                do {
-                    bytesRead = myStream.Read(myBuffer, 0, myBuffer.Length);
-                    if (bytesRead != 0) {
-                        // Decodes each chunk as ASCII, so non-ASCII bytes in the reply do not
-                        // survive.
-                        stream_read = Encoding.ASCII.GetString(myBuffer, 0, bytesRead);
-                        url_reply.Append(stream_read);
-                    }
-                } while (bytesRead > 0);
+                    do {
+                        bytesRead = myStream.Read(myBuffer, 0, myBuffer.Length);
+                        if (bytesRead != 0) {
+                            // Decodes each chunk as ASCII, so non-ASCII bytes in the reply do not
+                            // survive.
+                            stream_read = Encoding.ASCII.GetString(myBuffer, 0, bytesRead);
+                            url_reply.Append(stream_read);
+                        }
+                    } while (bytesRead > 0);
+                }
 
                 return url_reply;
             }

@@ -138,19 +138,22 @@ namespace FenvaLor
             byte[] data = new byte[8192];
             StringBuilder sub_url = new StringBuilder();
             WebResponse response = ((HttpWebRequest)HttpWebRequest.Create(Uri.EscapeUriString(logserver+ my_url))).GetResponse();
-            System.IO.Stream stream = response.GetResponseStream();
-            string tempString = null;
-            int count = 0;
-            do
+            // Closing the response stream also releases the response and its connection.
+            using (System.IO.Stream stream = response.GetResponseStream())
             {
-                count = stream.Read(data, 0, data.Length);
-                if (count != 0)
+                string tempString = null;
+                int count = 0;
+                do
                 {
-                    tempString = System.Text.Encoding.ASCII.GetString(data, 0, count);
-                    sub_url.Append(tempString);
+                    count = stream.Read(data, 0, data.Length);
+                    if (count != 0)
+                    {
+                        tempString = System.Text.Encoding.ASCII.GetString(data, 0, count);
+                        sub_url.Append(tempString);
+                    }
                 }
+                while (count > 0);
             }
-            while (count > 0);
             return sub_url;
         }
 
@@ -510,12 +513,15 @@ namespace FenvaLor
             {
                 try
                 {
-                    // The file is written as indented UTF-16 XML.
-                    XmlTextWriter xmlWriter = new XmlTextWriter(new System.IO.FileStream(saveFileDialog1.FileName, System.IO.FileMode.Create), Encoding.Unicode);
-                    xmlWriter.Formatting = Formatting.Indented;
-                    xmlWriter.WriteStartDocument();
-                    klasse1.WriteXml(xmlWriter);
-                    xmlWriter.Close();
+                    // The file is written as indented UTF-16 XML. The writer, and with it the file,
+                    // is closed also when writing fails.
+                    using (XmlTextWriter xmlWriter = new XmlTextWriter(new System.IO.FileStream(saveFileDialog1.FileName, System.IO.FileMode.Create), Encoding.Unicode))
+                    {
+                        xmlWriter.Formatting = Formatting.Indented;
+                        xmlWriter.WriteStartDocument();
+                        klasse1.WriteXml(xmlWriter);
+                        xmlWriter.Close();
+                    }
                 }
                 catch (Exception error)
                 {

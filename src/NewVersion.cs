@@ -75,6 +75,7 @@ namespace FenvaLor
                 Process.Start(link.AbsoluteUri);
             }
             Close();
+            Dispose();
         }
 
         private void InitializeComponent()
