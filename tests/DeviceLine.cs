@@ -43,9 +43,15 @@ namespace FenvaLor.Tests
             Environment.SetEnvironmentVariable("FTDI_COMPORT", ComPort);
             Form = FormDriver.Open();
             Form.Field<System.Windows.Forms.Timer>("timerReConnect").Stop();
+            Reconnect();
+            return Form;
+        }
+
+        // One tick of the reconnect timer; the clock setting it schedules is left out.
+        public void Reconnect()
+        {
             Form.Call("timerReConnect_Tick", null, EventArgs.Empty);
             Form.Field<System.Windows.Forms.Timer>("timerSetClock").Stop();
-            return Form;
         }
 
         // What the device has received, once the line has been quiet for a while.

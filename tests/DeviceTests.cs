@@ -73,8 +73,7 @@ namespace FenvaLor.Tests
             var port = form.Field<SerialPort>("serialPortUSB");
             port.Call("OnErrorReceived", (object)null);
             Assert.False(port.IsOpen);
-            form.Call("timerReConnect_Tick", null, EventArgs.Empty);
-            form.Field<System.Windows.Forms.Timer>("timerSetClock").Stop();
+            line.Reconnect();
             Assert.Equal("/EOFF", line.Read());
             line.Reply(STX + "Y4711" + ETX);
             Assert.Equal("S/N: 4711", form.Field<ToolStripStatusLabel>("toolStripStatusLabelY").Text);
