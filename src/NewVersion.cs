@@ -12,13 +12,13 @@ namespace FenvaLor
 
         private System.ComponentModel.IContainer components = null;
         private Label lblText;
-        private LinkLabel lnklblCodingHelp;
+        private LinkLabel lnklblDownload;
         private Button btnClose;
 
         public NewVersion(string url)
         {
             InitializeComponent();
-            lnklblCodingHelp.Text = url;
+            lnklblDownload.Text = url;
             Version v = new Version(Application.ProductVersion);
             this.Text = Application.ProductName + " - v." + v.Major + "." + v.Minor + "   build: " + v.Build + "." + v.Revision;
         }
@@ -30,12 +30,12 @@ namespace FenvaLor
         public static bool checkversion()
         {
             Version v = new Version(Application.ProductVersion);
-            StringBuilder csv = emitWEB.hent_fra_web("software/?csv=1&product=" + Application.ProductName.ToString());
+            StringBuilder csv = emitWEB.hent_fra_web("software/?csv=1&product=" + Application.ProductName);
             string[] lines = csv.ToString().Split('\n');
             if (lines.Length != 0) {
                 // The first reply line is read as comma-separated: field 0 is the download link,
                 // field 2 the dotted version.
-                string[] vers_str = lines[0].ToString().Split(','); 
+                string[] vers_str = lines[0].Split(','); 
                 if (vers_str.Length >= 3) {
                     string[] ver_tab = vers_str[2].Split('.');
                     int[] act_ver = { v.Major, v.Minor, v.Build, v.Revision };
@@ -64,13 +64,13 @@ namespace FenvaLor
             instance.Dispose();
         }
 
-        private void lnklblCodingHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnklblDownload_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Uri link;
             // Only absolute http or https links are opened, so a reply cannot start other
             // programs.
-            if (lnklblCodingHelp.Text.Length > 0
-                && Uri.TryCreate(lnklblCodingHelp.Text.Trim(), UriKind.Absolute, out link)
+            if (lnklblDownload.Text.Length > 0
+                && Uri.TryCreate(lnklblDownload.Text.Trim(), UriKind.Absolute, out link)
                 && (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps)) {
                 Process.Start(link.AbsoluteUri);
             }
@@ -81,7 +81,7 @@ namespace FenvaLor
         private void InitializeComponent()
         {
             this.lblText = new Label();
-            this.lnklblCodingHelp = new LinkLabel();
+            this.lnklblDownload = new LinkLabel();
             this.btnClose = new Button();
             this.SuspendLayout();
             // 
@@ -94,15 +94,15 @@ namespace FenvaLor
             this.lblText.TabIndex = 0;
             this.lblText.Text = "A newer version of " + Application.ProductName + " is avaiable.";
             // 
-            // lnklblCodingHelp
+            // lnklblDownload
             // 
-            this.lnklblCodingHelp.AutoSize = true;
-            this.lnklblCodingHelp.Location = new System.Drawing.Point(12, 32);
-            this.lnklblCodingHelp.Name = "lnklblCodingHelp";
-            this.lnklblCodingHelp.Size = new System.Drawing.Size(164, 13);
-            this.lnklblCodingHelp.TabIndex = 1;
-            this.lnklblCodingHelp.TabStop = true;
-            this.lnklblCodingHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnklblCodingHelp_LinkClicked);
+            this.lnklblDownload.AutoSize = true;
+            this.lnklblDownload.Location = new System.Drawing.Point(12, 32);
+            this.lnklblDownload.Name = "lnklblDownload";
+            this.lnklblDownload.Size = new System.Drawing.Size(164, 13);
+            this.lnklblDownload.TabIndex = 1;
+            this.lnklblDownload.TabStop = true;
+            this.lnklblDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnklblDownload_LinkClicked);
             // 
             // btnClose
             // 
@@ -121,7 +121,7 @@ namespace FenvaLor
             this.ClientSize = new System.Drawing.Size(425, 111);
             this.ControlBox = false;
             this.Controls.Add(this.btnClose);
-            this.Controls.Add(this.lnklblCodingHelp);
+            this.Controls.Add(this.lnklblDownload);
             this.Controls.Add(this.lblText);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Name = "New version";

@@ -53,7 +53,7 @@ namespace FenvaLor.Tests
             bool newer = false;
             FormDriver.Answering(() => newer = NewVersion.checkversion(), dialog =>
             {
-                dialogLink = dialog.Field<LinkLabel>("lnklblCodingHelp").Text;
+                dialogLink = dialog.Field<LinkLabel>("lnklblDownload").Text;
                 dialog.Field<Button>("btnClose").PerformClick();
             });
             return newer;
@@ -91,13 +91,13 @@ namespace FenvaLor.Tests
         {
             var local = new NewVersion("file:///bin/sh");
             local.Show();
-            local.Call("lnklblCodingHelp_LinkClicked", null, null);
+            local.Call("lnklblDownload_LinkClicked", null, null);
             Assert.True(local.IsDisposed);
             // Mono 6.8 cannot hand an address to a browser: Process.Start throws for every one, so
             // the attempt to open the web address shows as that exception.
             var web = new NewVersion("https://127.0.0.1/FenvaLor-1.1.zip");
             web.Show();
-            Assert.IsType<Win32Exception>(Record.Exception(() => web.Call("lnklblCodingHelp_LinkClicked", null, null)));
+            Assert.IsType<Win32Exception>(Record.Exception(() => web.Call("lnklblDownload_LinkClicked", null, null)));
             web.Dispose();
         }
     }
