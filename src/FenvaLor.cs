@@ -26,7 +26,7 @@ namespace FenvaLor
         uint ftdiDeviceCount = 0;
         FTDI.FT_STATUS ftStatus = FTDI.FT_STATUS.FT_OK;
         int currentFTDIDevice = 0;
-        DataSet klasse1 = new DataSet();
+        DataSet race = new DataSet();
         DataSet eTiming = new DataSet();
         string received = "";
         bool wait_for_ack = false;
@@ -65,49 +65,49 @@ namespace FenvaLor
             NewVersion.checkversion();
             try
             {
-                klasse1.ReadXmlSchema(Application.StartupPath + "/race.xsd");
-                if (klasse1.Tables["athlete"] != null)
+                race.ReadXmlSchema(Application.StartupPath + "/race.xsd");
+                if (race.Tables["athlete"] != null)
                 {
                     // Mono binds a grid again when its handle is made, dropping the captions set
                     // below, so the hidden Startlist grid gets its handle first.
                     IntPtr gridHandle = dataGridView1.Handle;
-                    dataGridView1.DataSource = klasse1;
+                    dataGridView1.DataSource = race;
                     dataGridView1.DataMember = "athlete";
                     dataGridView1.Columns["starttime"].DefaultCellStyle.Format = "T";
-                    for (int i = 0; i < klasse1.Tables["athlete"].Columns.Count; i++)
+                    for (int i = 0; i < race.Tables["athlete"].Columns.Count; i++)
                     {
-                        dataGridView1.Columns[i].HeaderText = klasse1.Tables["athlete"].Columns[i].Caption;
+                        dataGridView1.Columns[i].HeaderText = race.Tables["athlete"].Columns[i].Caption;
                     }
                 }
-                if (klasse1.Tables["class"] != null)
+                if (race.Tables["class"] != null)
                 {
-                    dataGridView2.DataSource = klasse1;
+                    dataGridView2.DataSource = race;
                     dataGridView2.DataMember = "class";
                     dataGridView2.Columns["first_starttime"].DefaultCellStyle.Format = "T";
-                    for (int i = 0; i < klasse1.Tables["class"].Columns.Count; i++)
+                    for (int i = 0; i < race.Tables["class"].Columns.Count; i++)
                     {
-                        dataGridView2.Columns[i].HeaderText = klasse1.Tables["class"].Columns[i].Caption;
+                        dataGridView2.Columns[i].HeaderText = race.Tables["class"].Columns[i].Caption;
                     }
                 }
-                if (klasse1.Tables["split"] != null)
+                if (race.Tables["split"] != null)
                 {
-                    dataGridView3.DataSource = klasse1;
+                    dataGridView3.DataSource = race;
                     dataGridView3.DataMember = "split";
                     dataGridView3.Columns["mintime"].DefaultCellStyle.Format = "T";
                     dataGridView3.Columns["maxtime"].DefaultCellStyle.Format = "T";
-                    for (int i = 0; i < klasse1.Tables["split"].Columns.Count; i++)
+                    for (int i = 0; i < race.Tables["split"].Columns.Count; i++)
                     {
-                        dataGridView3.Columns[i].HeaderText = klasse1.Tables["split"].Columns[i].Caption;
+                        dataGridView3.Columns[i].HeaderText = race.Tables["split"].Columns[i].Caption;
                     }
                 }
-                if (klasse1.Tables["pass"] != null)
+                if (race.Tables["pass"] != null)
                 {
-                    dataGridView4.DataSource = klasse1;
+                    dataGridView4.DataSource = race;
                     dataGridView4.DataMember = "pass";
                     dataGridView4.Columns["time"].DefaultCellStyle.Format = "T";
-                    for (int i = 0; i < klasse1.Tables["pass"].Columns.Count; i++)
+                    for (int i = 0; i < race.Tables["pass"].Columns.Count; i++)
                     {
-                        dataGridView4.Columns[i].HeaderText = klasse1.Tables["pass"].Columns[i].Caption;
+                        dataGridView4.Columns[i].HeaderText = race.Tables["pass"].Columns[i].Caption;
                     }
                 }
                 foreach (TabPage tp in tabControlET6.TabPages.Cast<TabPage>().ToArray())
@@ -489,8 +489,8 @@ namespace FenvaLor
                     dataGridView1.CellValueChanged -= this.dataGridView1_CellValueChanged;
                     // Mono's grids lose count of bound rows added under their new row.
                     dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = false;
-                    klasse1.Clear();
-                    klasse1.ReadXml(openFileDialog1.FileName);
+                    race.Clear();
+                    race.ReadXml(openFileDialog1.FileName);
                     dataGridView1.RowsAdded += this.dataGridView1_RowsAdded;
                     dataGridView1.CellValueChanged += this.dataGridView1_CellValueChanged;
                     // The 32-class limit is only a warning. The file stays loaded.
@@ -519,7 +519,7 @@ namespace FenvaLor
                     {
                         xmlWriter.Formatting = Formatting.Indented;
                         xmlWriter.WriteStartDocument();
-                        klasse1.WriteXml(xmlWriter);
+                        race.WriteXml(xmlWriter);
                         xmlWriter.Close();
                     }
                 }
@@ -724,9 +724,9 @@ namespace FenvaLor
                 ind = sendstartlist - 1;
                 try
                 {
-                    if (ind < klasse1.Tables["athlete"].Rows.Count)
+                    if (ind < race.Tables["athlete"].Rows.Count)
                     {
-                        DataRow row = klasse1.Tables["athlete"].Rows[ind];
+                        DataRow row = race.Tables["athlete"].Rows[ind];
                         // Rows without a start number are skipped by advancing the counter and
                         // recursing, so no packet and no ACK is involved for them.
                         if (row["startnumber"] != DBNull.Value)
@@ -892,9 +892,9 @@ namespace FenvaLor
                 ind = sendclass - 1;
                 try
                 {
-                    if (ind < klasse1.Tables["class"].Rows.Count)
+                    if (ind < race.Tables["class"].Rows.Count)
                     {
-                        DataRow row = klasse1.Tables["class"].Rows[ind];
+                        DataRow row = race.Tables["class"].Rows[ind];
                         // red_grp picks the packet form. 0 or empty gives a full 'C' packet with
                         // start time; any other value gives a short 'r' packet.
                         if (row["red_grp"] != DBNull.Value)
@@ -996,9 +996,9 @@ namespace FenvaLor
                 ind = sendwindow - 1;
                 try
                 {
-                    if (ind < klasse1.Tables["split"].Rows.Count)
+                    if (ind < race.Tables["split"].Rows.Count)
                     {
-                        DataRow row = klasse1.Tables["split"].Rows[ind];
+                        DataRow row = race.Tables["split"].Rows[ind];
                         Int16 val16 = Convert.ToInt16(row["startnumber"]);
                         pakke[0] = ((byte)(val16));
                         pakke[1] = ((byte)(val16 >> 8));
@@ -1047,9 +1047,9 @@ namespace FenvaLor
                 ind = sendsplits - 1;
                 try
                 {
-                    if (ind < klasse1.Tables["pass"].Rows.Count)
+                    if (ind < race.Tables["pass"].Rows.Count)
                     {
-                        DataRow row = klasse1.Tables["pass"].Rows[ind];
+                        DataRow row = race.Tables["pass"].Rows[ind];
                         Int16 val16 = Convert.ToInt16(row["startnumber"]); // StartNumber
                         pakke[0] = ((byte)(val16));
                         pakke[1] = ((byte)(val16 >> 8));
@@ -1144,7 +1144,7 @@ namespace FenvaLor
         void refill_tags()
         {
             tags.Clear();
-            foreach (DataRow dr in klasse1.Tables["athlete"].Rows)
+            foreach (DataRow dr in race.Tables["athlete"].Rows)
             {
                 if (dr["startnumber"] != DBNull.Value)
                 {
@@ -1208,8 +1208,8 @@ namespace FenvaLor
                 dataGridView1.CellValueChanged -= this.dataGridView1_CellValueChanged;
                 // Mono's grids lose count of bound rows added under their new row.
                 dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = false;
-                klasse1.Tables["athlete"].Clear();
-                klasse1.Tables["class"].Clear();
+                race.Tables["athlete"].Clear();
+                race.Tables["class"].Clear();
                 dataGridView1.Refresh();
                 dataGridView2.Refresh();
                 dataGridViewTags.Refresh();
@@ -1217,7 +1217,7 @@ namespace FenvaLor
                 toolStripProgressBar1.Visible = true; ;
                 // The working copy has the extra Klassenavn column for matching by class name.
                 // That column is not copied into the real class table below.
-                DataTable classesTable = klasse1.Tables["class"].Clone();
+                DataTable classesTable = race.Tables["class"].Clone();
                 classesTable.Columns.Add("Klassenavn", typeof(string));
 
                 XmlDocument doc = new XmlDocument();
@@ -1228,7 +1228,7 @@ namespace FenvaLor
                 for (int i = 0; i < personer.Count; i++)
                 {
                     toolStripProgressBar1.Value = (i*100) / personer.Count;
-                    DataRow dr = klasse1.Tables["athlete"].NewRow();
+                    DataRow dr = race.Tables["athlete"].NewRow();
                     dr["firstname"] = personer[i].Attributes["fornavn"].Value;
                     dr["startnumber"] = personer[i].Attributes["startno"].Value;
                     dr["lastname"] = personer[i].Attributes["etternavn"].Value;
@@ -1237,7 +1237,7 @@ namespace FenvaLor
                     // refill_tags treats as no tag. "123" becomes "0123", which is 123.
                     dr["tagnumber"] = Convert.ToInt32("0"+personer[i].Attributes["ecard"]?.Value);
                     dr["tagnumber2"] = Convert.ToInt32("0" + personer[i].Attributes["ecard2"]?.Value);
-                    klasse1.Tables["athlete"].Rows.Add(dr);
+                    race.Tables["athlete"].Rows.Add(dr);
                     bool added = false;
                     foreach (DataRow row in classesTable.Rows)
                     {
@@ -1275,17 +1275,17 @@ namespace FenvaLor
                     }
                     Application.DoEvents();
                 }
-                klasse1.Tables["class"].Clear();
+                race.Tables["class"].Clear();
                 foreach (DataRow row in classesTable.Rows)
                 {
-                    DataRow dr = klasse1.Tables["class"].NewRow();
+                    DataRow dr = race.Tables["class"].NewRow();
                     dr["first_startnumber"] = row["first_startnumber"];
                     dr["last_startnumber"] = row["last_startnumber"];
                     dr["first_starttime"] = row["first_starttime"];
                     dr["start_interval"] = row["start_interval"];
                     dr["parallel_starts"] = row["parallel_starts"];
                     dr["check_type"] = 1;
-                    klasse1.Tables["class"].Rows.Add(dr);
+                    race.Tables["class"].Rows.Add(dr);
                 }
                 dataGridView1.AllowUserToAddRows = dataGridView2.AllowUserToAddRows = true;
                 dataGridView1.CellValueChanged += this.dataGridView1_CellValueChanged;
@@ -1434,9 +1434,9 @@ namespace FenvaLor
             richTextBoxLog.AppendText("Sending StartTimes\n");
             richTextBoxLog.ScrollToCaret();
             SendCommand("RECVLIST\r\n");                     // start
-            for (int ind = 0; ind < klasse1.Tables["athlete"].Rows.Count; ind++)
+            for (int ind = 0; ind < race.Tables["athlete"].Rows.Count; ind++)
             {
-                DataRow row = klasse1.Tables["athlete"].Rows[ind];
+                DataRow row = race.Tables["athlete"].Rows[ind];
                 DateTime dt = Convert.ToDateTime(row["starttime"]);
                 SendCommand(row["startnumber"]+";"+dt.ToString("HH:mm:ss") + ";\r\n");
                 richTextBoxLog.AppendText(row["startnumber"] + ";" + dt.ToString("HH:mm:ss") + "\n");

@@ -29,8 +29,8 @@ namespace FenvaLor.Tests
             Directory.Delete(dir, true);
         }
 
-        DataTable Athletes { get { return form.Field<DataSet>("klasse1").Tables["athlete"]; } }
-        DataTable Classes { get { return form.Field<DataSet>("klasse1").Tables["class"]; } }
+        DataTable Athletes { get { return form.Field<DataSet>("race").Tables["athlete"]; } }
+        DataTable Classes { get { return form.Field<DataSet>("race").Tables["class"]; } }
 
         static string Rows(DataTable table)
         {
@@ -82,7 +82,7 @@ namespace FenvaLor.Tests
             Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'<', 0 }, bytes.Take(4));
             Assert.Contains("\n  <athlete>\n    <startnumber>3</startnumber>", File.ReadAllText(file).Replace("\r", ""));
 
-            form.Field<DataSet>("klasse1").Clear();
+            form.Field<DataSet>("race").Clear();
             form.Field<DataTable>("tags").Clear();
             Assert.Empty(OpenXml(file));
             Assert.Equal(athletes, Rows(Athletes));
@@ -99,7 +99,7 @@ namespace FenvaLor.Tests
                 Classes.Rows.Add((short)i, (short)i, DateTime.Today, "60", null, null, null);
                 if (i < 32)
                     continue;
-                form.Field<DataSet>("klasse1").WriteXml(file);
+                form.Field<DataSet>("race").WriteXml(file);
                 Assert.Equal(i > 32 ? new[] { "MAX 32 classes!!!!!" } : new string[0], OpenXml(file));
                 Assert.Equal(i, Classes.Rows.Count);
             }

@@ -30,7 +30,7 @@ namespace FenvaLor.Tests
 
         DataTable Table(string name)
         {
-            return form.Field<DataSet>("klasse1").Tables[name];
+            return form.Field<DataSet>("race").Tables[name];
         }
 
         // The device acknowledges each packet; the program answers with the next one, then EOT.
