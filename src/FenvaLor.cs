@@ -607,7 +607,7 @@ namespace FenvaLor
         UInt16 make_crc(byte[] byt, int start, int len)
         {
             UInt16 crc = 0;
-            UInt16 i1;
+            UInt16 lowBit;
 
             // The end bound is inclusive, so 'len' is the index of the last byte to include, not a
             // count.
@@ -618,9 +618,9 @@ namespace FenvaLor
                 {
                     // The bit is taken before the shift. The polynomial is XORed in whenever that
                     // bit was 1 (CRC-16/KERMIT).
-                    i1 = (UInt16)(crc & 1);
+                    lowBit = (UInt16)(crc & 1);
                     crc = (UInt16)(crc >> 1);
-                    if (i1 == 1)
+                    if (lowBit == 1)
                         crc ^= 0x8408;
                 }
             }
@@ -761,29 +761,29 @@ namespace FenvaLor
                                 // then as much of the last name as fits, padded with spaces. With
                                 // a first name the last name is cut to 6 characters, without one
                                 // to 8.
-                                int len1 = 8;
+                                int nameBytesLeft = 8;
                                 pakke[len++] = (byte)'N';
                                 if (row["firstname"] != DBNull.Value)
                                 {
-                                    string temp = row["firstname"].ToString();
-                                    if (temp.Length > 0)
+                                    string firstname = row["firstname"].ToString();
+                                    if (firstname.Length > 0)
                                     {
                                         // Characters are cast straight to byte, so only the low 8
                                         // bits of each character are sent.
-                                        pakke[len++] = (byte)temp[0];
+                                        pakke[len++] = (byte)firstname[0];
                                         pakke[len++] = (byte)'.';
-                                        len1 -= 2;
+                                        nameBytesLeft -= 2;
                                     }
                                 }
                                 Debug_Write(row["lastname"].ToString() + ", " + row["firstname"].ToString() + " : ");
-                                string tmpStr = row["lastname"].ToString();
-                                int l = (Int16)Math.Min(len1, tmpStr.Length);
-                                for (val16 = 0; val16 < l; val16++)
+                                string lastname = row["lastname"].ToString();
+                                int lastnameLength = Math.Min(nameBytesLeft, lastname.Length);
+                                for (val16 = 0; val16 < lastnameLength; val16++)
                                 {
-                                    pakke[len++] = (byte)tmpStr[val16];
-                                    len1--;
+                                    pakke[len++] = (byte)lastname[val16];
+                                    nameBytesLeft--;
                                 }
-                                for (; len1 > 0; len1--)
+                                for (; nameBytesLeft > 0; nameBytesLeft--)
                                     pakke[len++] = (byte)' ';
                             }
                             send_pakke('R', pakke, len);
@@ -827,9 +827,9 @@ namespace FenvaLor
                     {
                         // The view is rebuilt and sorted on every packet so that index ind is
                         // stable across calls. Tags go out in tag-number order, not athlete order.
-                        DataView pp = new DataView(tags);
-                        pp.Sort = " TagNumber ASC, StartNumber ASC"; 
-                        DataRowView row= pp[ind];
+                        DataView sortedTags = new DataView(tags);
+                        sortedTags.Sort = " TagNumber ASC, StartNumber ASC"; 
+                        DataRowView row= sortedTags[ind];
                         string s = "";
                         for (int i = 0; i < row.Row.ItemArray.Length; i++)
                             s = s + " " + row[i].ToString();
@@ -951,15 +951,15 @@ namespace FenvaLor
                             // seconds and the one before it is minutes, e.g. "1:30" gives 1 and
                             // 30. A value without ':' is taken as seconds only.
                             string[] time = Regex.Split(row["start_interval"].ToString(), ":");
-                            int part1 = 0, part2 = 0;
+                            int seconds = 0, minutes = 0;
                             if (row["start_interval"] != DBNull.Value && time.Length > 0)
                             {
-                                part1 = Convert.ToInt16(time[time.Length - 1]);
+                                seconds = Convert.ToInt16(time[time.Length - 1]);
                                 if (time.Length > 1)
-                                    part2 = Convert.ToInt16(time[time.Length - 2]);
+                                    minutes = Convert.ToInt16(time[time.Length - 2]);
                             }
-                            pakke[4] = (byte)part2;
-                            pakke[5] = (byte)part1;
+                            pakke[4] = (byte)minutes;
+                            pakke[5] = (byte)seconds;
                             if (row["parallel_starts"] != DBNull.Value)
                                 pakke[6] = (byte)Convert.ToInt16(row["parallel_starts"]);
                             else
