@@ -26,8 +26,7 @@ namespace FenvaLor
 
             try {
                 // Closing the response stream also releases the response and its connection.
-                using (Stream myStream = ((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Uri.EscapeUriString(logserver + my_url))).GetResponse()).GetResponseStream()) {
-                    String stream_read = null;
+                using (Stream myStream = ((HttpWebRequest)WebRequest.Create(Uri.EscapeUriString(logserver + my_url))).GetResponse().GetResponseStream()) {
                     int bytesRead = 0;
 
                     do {
@@ -35,8 +34,7 @@ namespace FenvaLor
                         if (bytesRead != 0) {
                             // Decodes each chunk as ASCII, so non-ASCII bytes in the reply do not
                             // survive.
-                            stream_read = Encoding.ASCII.GetString(myBuffer, 0, bytesRead);
-                            url_reply.Append(stream_read);
+                            url_reply.Append(Encoding.ASCII.GetString(myBuffer, 0, bytesRead));
                         }
                     } while (bytesRead > 0);
                 }

@@ -126,8 +126,7 @@ namespace FenvaLor
         }
         private StringBuilder hent_fra_web(string my_url)
         {
-            string logserver = "http://203.0.113.10:1379/";
-            return hent_fra_web(logserver, my_url);
+            return hent_fra_web("http://203.0.113.10:1379/", my_url);
         }
         /// <summary>
         /// Reads the whole response in 8 KB chunks and decodes each chunk as ASCII. A read of 0
@@ -141,15 +140,13 @@ namespace FenvaLor
             // Closing the response stream also releases the response and its connection.
             using (System.IO.Stream stream = response.GetResponseStream())
             {
-                string tempString = null;
                 int count = 0;
                 do
                 {
                     count = stream.Read(data, 0, data.Length);
                     if (count != 0)
                     {
-                        tempString = System.Text.Encoding.ASCII.GetString(data, 0, count);
-                        sub_url.Append(tempString);
+                        sub_url.Append(System.Text.Encoding.ASCII.GetString(data, 0, count));
                     }
                 }
                 while (count > 0);
@@ -246,8 +243,7 @@ namespace FenvaLor
                     timerSetClock.Interval -= 1000;
                 timerSetClock.Enabled = true;
                 timerSetClock.Start();
-                string logblank = "/EOFF";
-                SendCommand(logblank);
+                SendCommand("/EOFF");
                 return (true);
             }
             catch (Exception)
@@ -278,7 +274,7 @@ namespace FenvaLor
             }
             catch (Exception err)
             {
-                MessageBox.Show(" Skrivefeil " + err.Message.ToString());
+                MessageBox.Show(" Skrivefeil " + err.Message);
                 return (false);
             }
         }
@@ -427,11 +423,10 @@ namespace FenvaLor
         private void timerSetClock_Tick(object sender, EventArgs e)
         {
             timerSetClock.Enabled = false;
-            string cmd = "/SC";
             // 1000 millisec forsinkelse på hva som kommer ut på ET-6
             DateTime dt=DateTime.Now;
             dt=dt.AddSeconds(1.0);
-            SendCommand(cmd + dt.ToString("HH:mm:ss") + "\r\n");
+            SendCommand("/SC" + dt.ToString("HH:mm:ss") + "\r\n");
             SendCommand("/ST\r\n");
         }
 
@@ -564,7 +559,6 @@ namespace FenvaLor
                                     case 'D':
                                         break;
                                     case 'V':
-                                        string[] version = Regex.Split(records[i].Substring(1), "-");
                                         break;
                                     case 'Y':
                                         toolStripStatusLabelY.Text = "S/N: " + records[i].Substring(1);
@@ -925,8 +919,8 @@ namespace FenvaLor
                             }
                             else
                             {
-                                pakke[7] = Convert.ToByte(0);
-                                pakke[8] = Convert.ToByte(0);
+                                pakke[7] = 0;
+                                pakke[8] = 0;
                             }
                             if (row["parallel_starts"] != DBNull.Value)
                                 pakke[9] = (byte)Convert.ToInt16(row["parallel_starts"]);
@@ -1089,7 +1083,7 @@ namespace FenvaLor
         {
             if (binary)
             {
-                byte[] buff = { (byte)0x04 };
+                byte[] buff = { _EOT };
                 if (serialPortUSB != null && serialPortUSB.IsOpen)
                     serialPortUSB.Write(buff, 0, 1);
             }
@@ -1214,7 +1208,6 @@ namespace FenvaLor
                 dataGridView2.Refresh();
                 dataGridViewTags.Refresh();
                 toolStripProgressBar1.Visible = true;
-                toolStripProgressBar1.Visible = true; ;
                 // The working copy has the extra Klassenavn column for matching by class name.
                 // That column is not copied into the real class table below.
                 DataTable classesTable = race.Tables["class"].Clone();
@@ -1338,7 +1331,6 @@ namespace FenvaLor
                             row["last_startnumber"] = dr["startnumber"];
                         if (Convert.ToDateTime(row["first_starttime"]) > Convert.ToDateTime(dr["starttime"]))
                             row["first_starttime"] = dr["starttime"];
-                        String temp = dr["starttime"].ToString();
                         break;
                     }
                     // Cancellation is checked only inside the class-matching loop, so it takes
@@ -1356,7 +1348,6 @@ namespace FenvaLor
                     row["first_startnumber"] = dr["startnumber"];
                     row["last_startnumber"] = dr["startnumber"];
                     row["first_starttime"] = dr["starttime"];
-                    String temp = dr["starttime"].ToString();
                     classesTable.Rows.Add(row);
                 }
                 Application.DoEvents();
